@@ -8,9 +8,10 @@ using Xunit;
 
 public class RsdnMlAutomationTests
 {
+  // Each copy gets a new name beside the test assembly, so no earlier run's output is read.
   static string CopyOfTestDoc(Func<string, string> edit)
   {
-    var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+    var path = Path.GetFullPath(Guid.NewGuid() + ".xml");
     File.WriteAllText(path, edit(File.ReadAllText("TestDoc.xml")));
     return path;
   }
