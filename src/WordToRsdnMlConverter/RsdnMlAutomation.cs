@@ -66,12 +66,12 @@ namespace WordToRsdnMlConverter
       }
 
       if (!found)
-        throw new COMException("Не задан или задан неверно язык используемый при подсветке кода: '" + Convert.ToString(language) + "'");
+        throw new COMException("Не задан или задан неверно язык используемый при подсветке кода: '" + language + "'");
 
       string markedUpCode = FormatterHelper.MarkupCode(info, Utils.HtmlMangling(code));
       // The wrapper root turns the markup into a node list; whitespace is preserved because every
       // character counts toward offsets.
-      XElement root = XElement.Parse("<root>" + Convert.ToString(markedUpCode) + "</root>", LoadOptions.PreserveWhitespace);
+      XElement root = XElement.Parse("<root>" + markedUpCode + "</root>", LoadOptions.PreserveWhitespace);
       var ranges = new List<IRangeData>();
       int position = 0;
       // Only top-level nodes are walked; a nested element's text is counted once as part of its
