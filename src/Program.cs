@@ -6,8 +6,8 @@ static class Program
 {
   static void Main(string[] args)
   {
-    var thisDllName = new Uri(Assembly.GetExecutingAssembly().CodeBase);
-    var currentDirectoryName = Path.GetDirectoryName(thisDllName.LocalPath);
+    var assemblyUri = new Uri(Assembly.GetExecutingAssembly().CodeBase);
+    var currentDirectoryName = Path.GetDirectoryName(assemblyUri.LocalPath);
     // With exactly one argument that names an existing file, that file is used; otherwise the test
     // document two levels above the executable is used if present. An empty string means no input.
     var wordDocFileName = args.Length == 1 && File.Exists(args[0])
