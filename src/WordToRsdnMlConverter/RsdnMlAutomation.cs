@@ -83,16 +83,16 @@ namespace WordToRsdnMlConverter
         {
           // Plain text only advances the position. For example "int x", with "int" marked as kw,
           // yields one range 0..3.
-          position = checked(position + text.Value.Length);
+          position += text.Value.Length;
           continue;
         }
 
         var element = node as XElement;
         if (element != null)
         {
-          int current1 = position;
-          position = checked(position + element.Value.Length);
-          ranges.Add(new RangeData(current1, position, TagNameToStyle(element.Name.LocalName)));
+          int start = position;
+          position += element.Value.Length;
+          ranges.Add(new RangeData(start, position, TagNameToStyle(element.Name.LocalName)));
         }
       }
       return ranges.ToArray();
